@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ShieldCollider : MonoBehaviour
+{
+    GameObject player;
+    // Use this for initialization
+    void Start()
+    {
+        Application.targetFrameRate = 60;
+        player = GameObject.FindGameObjectWithTag("Player");
+    }
+
+
+    void OnTriggerEnter(Collider other)
+    {
+        player = GameObject.FindGameObjectWithTag("Player");
+        player.GetComponent<BonusManager>().shieldcollected();
+        gameObject.SetActive(false);
+    }
+
+}
