@@ -216,6 +216,7 @@ public class PlayerMotor : MonoBehaviour
                             anim.SetFloat("Blend", .6f);
                             controlLock = "y";
                             Vector3 v = new Vector3(transform.position.x + (2.5f), transform.position.y, transform.position.z);
+                            StartCoroutine(MoveAtSpeedCoroutine(v));
                             currentLane++;
 
                         }

@@ -44,6 +44,7 @@ public class RickshawMovement : MonoBehaviour
         if (!gameObject.GetComponent<MeshRenderer>().isVisible)
         {
             start = false;
+            Onmoverickshaw();
         }
         yield return null;
     }

@@ -14,7 +14,7 @@ public class ShieldCollider : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         player = GameObject.FindGameObjectWithTag("Player");
-        player.GetComponent<BonusManager>().shieldcollected();
+        GameObject.FindGameObjectWithTag("BonusManager").GetComponent<BonusManager>().shieldcollected();
         gameObject.SetActive(false);
     }
 
