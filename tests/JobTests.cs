@@ -135,8 +135,12 @@ public class JobTests : SceneTest
         Do("wait 3");
         Assert.False(rickshaw.activeSelf);
         Assert.Equal(90f, rickshaw.transform.position.z);
-        rickshaw.SendMessage("hornPlay");
-        Assert.Equal("horn", rickshaw.GetComponent<AudioSource>().clip.name);
+        RickshawSound sound = rickshaw.GetComponent<RickshawSound>();
+        sound.RickMoveSound();
+        Assert.True(rickshaw.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("engine", rickshaw.GetComponent<AudioSource>().clip.name);
+        sound.stopRickshawsound();
+        Assert.False(rickshaw.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
