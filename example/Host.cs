@@ -72,9 +72,10 @@ public static class Host
         Text score = board ? board.GetComponent<ScoreScript>().Scoretxt : motor.Scoretxt;
         Text coins = board ? board.GetComponent<ScoreScript>().Cointxt : motor.Cointxt;
         Vector3 p = player.transform.position;
+        Strings keys = new Strings();
         string line = string.Format(Invariant, "t={0:F2} {1} at ({2:F2}, {3:F2}, {4:F2}) alive={5} paused={6} flying={7} score={8} coins={9} saved={10} kits={11}",
             Time.time, player.name, p.x, p.y, p.z, movement ? movement.isAlive : motor.isAlive, movement ? movement.ispause : motor.ispause,
-            movement ? movement.isflying : motor.isflying, score.text, coins.text, Saved("coin"), Saved("FirstAid"));
+            movement ? movement.isflying : motor.isflying, score.text, coins.text, Saved(keys.coin), Saved(keys.FirstAid));
         GameObject bonus = GameObject.FindGameObjectWithTag("BonusManager");
         if (bonus)
         {
