@@ -204,9 +204,8 @@ public class JobTests : SceneTest
     public void CoinMagnetPickupIsRemovedAndSetsCoinMagFor20Seconds()
     {
         Start();
-        GameObject pickup = null;
         Do("left", "wait 9");
-        pickup = GameObject.FindGameObjectWithTag("Magnet");
+        GameObject pickup = GameObject.FindGameObjectWithTag("Magnet");
         Do("wait 1");
         Assert.False(pickup);
         Assert.True(Get<coin_magnet>("Jan").coinMag);

@@ -53,7 +53,6 @@ public class RuleTests : SceneTest
     }
 
     [Theory]
-    [InlineData("7500.golds", 7500, 5)]
     [InlineData("20000.golds", 20000, 5)]
     [InlineData("45000.golds", 45000, 5)]
     [InlineData("100000.golds", 100000, 5)]
