@@ -202,7 +202,7 @@ public static class Scenes
     /// <summary>Sections and packs of TileManager or TileManager2, made inactive as prefabs.</summary>
     static void Track(dynamic tiles, bool gameScene)
     {
-        tiles.totalEnviromentsTypes = 4;
+        tiles.totalEnviromentsTypes = 3;
         tiles.BegineerTile = Hidden("Start section", null);
         tiles.HousesTiles = new[] { Hidden("Houses section", null) };
         tiles.DesertTles = new[] { Hidden("Desert section", null) };

@@ -4,12 +4,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Drives the magnet, jetpack and shield power-ups for the selected character, plus revive; all
-/// timed powers share one countdown value and one power bar.
+/// Drives the magnet, jetpack and shield power-ups for the selected character, plus revive; each
+/// timed power counts down its own time, and all share one power bar, shown while any of them runs.
 /// </summary>
 public class BonusManager : MonoBehaviour
 {
-    private float currCountdownValue;
+    private Coroutine magnetCountdown, jetpackCountdown, shieldCountdown;
 
     public bool ismagnet;
     public bool isshield;
@@ -234,7 +234,9 @@ public class BonusManager : MonoBehaviour
         Shield.SetActive(true);
         powerbar.SetActive(true);
         shieldTime = PlayerPrefs.GetInt(prefstring.ShieldTime, shieldTime);
-        StartCoroutine(StartShieldCountdown(shieldTime));
+        if (shieldCountdown != null)
+            StopCoroutine(shieldCountdown);
+        shieldCountdown = StartCoroutine(StartShieldCountdown(shieldTime));
     }
 
     public void MagnetCollected()
@@ -246,7 +248,9 @@ public class BonusManager : MonoBehaviour
         powerbar.SetActive(true);
         // A saved upgrade time replaces the inspector default when present.
         magnetTime = PlayerPrefs.GetInt(prefstring.MagnetTime, magnetTime);
-        StartCoroutine(StartMagnetCountdown(magnetTime));
+        if (magnetCountdown != null)
+            StopCoroutine(magnetCountdown);
+        magnetCountdown = StartCoroutine(StartMagnetCountdown(magnetTime));
     }
 
     public void JetpackCollected()
@@ -258,7 +262,9 @@ public class BonusManager : MonoBehaviour
         Player.GetComponent<PlayerMovement>().isflying = true;
         Player.GetComponent<Animator>().SetTrigger("Fly");
         jectpackTime = PlayerPrefs.GetInt(prefstring.Rockettime, jectpackTime);
-        StartCoroutine(StartJetPackCountdown(jectpackTime));
+        if (jetpackCountdown != null)
+            StopCoroutine(jetpackCountdown);
+        jetpackCountdown = StartCoroutine(StartJetPackCountdown(jectpackTime));
     }
 
     /// <summary>
@@ -266,9 +272,8 @@ public class BonusManager : MonoBehaviour
     /// </summary>
     public IEnumerator StartMagnetCountdown(float countdownValue = 10f)
     {
-        // All countdowns write this one field, so starting a second power while one runs resets
-        // the time left of both.
-        currCountdownValue = countdownValue;
+        // Each countdown keeps its own time left, so powers that overlap do not shorten each other.
+        float currCountdownValue = countdownValue;
         Bar.fillAmount = 1.0f;
         while (currCountdownValue > 0)
         {
@@ -279,12 +284,12 @@ public class BonusManager : MonoBehaviour
         ismagnet = false;
         Player.GetComponent<Animator>().SetFloat("Speed", 0);
         Magnet.SetActive(false);
-        powerbar.SetActive(false);
+        powerbar.SetActive(isjetpack || isshield);
     }
 
     public IEnumerator StartJetPackCountdown(float countdownValue = 10f)
     {
-        currCountdownValue = countdownValue;
+        float currCountdownValue = countdownValue;
         Bar.fillAmount = 1.0f;
         while (currCountdownValue > 0)
         {
@@ -297,7 +302,7 @@ public class BonusManager : MonoBehaviour
             currCountdownValue--;
         }
         isjetpack = false;
-        powerbar.SetActive(false);
+        powerbar.SetActive(ismagnet || isshield);
         JanJetpack.SetActive(false);
         Player.GetComponent<PlayerMovement>().isflying = false;
         Player.GetComponent<PlayerMovement>().audiosource.Stop();
@@ -305,7 +310,9 @@ public class BonusManager : MonoBehaviour
 		  StartCoroutine (MoveCoinsDown ());
         isshield = true;
         // A 2 s shield after landing covers the return to the track.
-        StartCoroutine(StartShieldCountdown(2f));
+        if (shieldCountdown != null)
+            StopCoroutine(shieldCountdown);
+        shieldCountdown = StartCoroutine(StartShieldCountdown(2f));
         Player.GetComponent<Animator>().SetTrigger("Run");
         // Calling a coroutine method without StartCoroutine does nothing.
         MoveCoinsDown();
@@ -314,7 +321,7 @@ public class BonusManager : MonoBehaviour
 
     public IEnumerator StartShieldCountdown(float countdownValue = 10f)
     {
-        currCountdownValue = countdownValue;
+        float currCountdownValue = countdownValue;
         Bar.fillAmount = 1.0f;
         while (currCountdownValue > 0)
         {
@@ -323,7 +330,7 @@ public class BonusManager : MonoBehaviour
             currCountdownValue--;
         }
         isshield = false;
-        powerbar.SetActive(false);
+        powerbar.SetActive(ismagnet || isjetpack);
         Shield.SetActive(false);
     }
 
@@ -348,7 +355,7 @@ public class BonusManager : MonoBehaviour
 
     public IEnumerator StartShieldreviveCountdown(float countdownValue = 10f)
     {
-        currCountdownValue = countdownValue;
+        float currCountdownValue = countdownValue;
         Bar.fillAmount = 1.0f;
         while (currCountdownValue > 0)
         {
@@ -357,7 +364,7 @@ public class BonusManager : MonoBehaviour
             currCountdownValue--;
         }
         isshield = false;
-        powerbar.SetActive(false);
+        powerbar.SetActive(ismagnet || isjetpack);
         Shield.SetActive(false);
     }
 }

@@ -73,9 +73,9 @@ public class PlayerMotor : MonoBehaviour
     {
         while (true)
         {
-            // This is an exact equality test, so a level-up only fires when the score lands
-            // exactly on the limit.
-            if (currentScore == CurrentLevelLimit)
+            // The score steps by the level, so it may pass the limit without landing on it; the
+            // sound and level-up stop at maxLevel.
+            if (currentScore >= CurrentLevelLimit && currentlevel < maxLevel)
             {
                 GameObject.FindGameObjectWithTag("GameSound").GetComponent<Gamesounds>().LevelUpSoundPlay();
                 levelup();
@@ -161,11 +161,11 @@ public class PlayerMotor : MonoBehaviour
                     // isGrounded stays true.
                     verticalVelocity = -0.1f * Time.deltaTime;
                 }
-                else
+                else if (!isflying)
                 {
+                    // Gravity builds up only when not flying, so a flight holds at YaxisLimit.
                     verticalVelocity -= (gravity * Time.deltaTime);
-                    if (!isflying)
-                        controller.Move(Vector3.down * speed * Time.deltaTime);
+                    controller.Move(Vector3.down * speed * Time.deltaTime);
                 }
 
                 if (Input.touches.Length > 0)
@@ -284,11 +284,10 @@ public class PlayerMotor : MonoBehaviour
         {
             verticalVelocity = -0.1f * Time.deltaTime;
         }
-        else
+        else if (!isflying)
         {
             verticalVelocity -= (gravity * Time.deltaTime);
-            if (!isflying)
-                controller.Move(Vector3.down * speed * Time.deltaTime);
+            controller.Move(Vector3.down * speed * Time.deltaTime);
         }
 
         if (Input.touches.Length > 0)

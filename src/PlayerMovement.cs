@@ -284,7 +284,8 @@ public class PlayerMovement : MonoBehaviour
         {
             controller.Move(Vector3.up * speed * Time.deltaTime);
         }
-        StartCoroutine(PlayrocketSound());
+        if (!audiosource.isPlaying)
+            StartCoroutine(PlayrocketSound());
         yield return null;
     }
 

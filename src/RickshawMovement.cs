@@ -112,7 +112,7 @@ public class RickshawMovement : MonoBehaviour
 
     IEnumerator RickshawVoice()
     {
-        if (source.isPlaying && soundplay == false && PlayerPrefs.GetInt(preferencestring.sound, 1) == 1)
+        if (!source.isPlaying && soundplay == false && PlayerPrefs.GetInt(preferencestring.sound, 1) == 1)
         {
             source.PlayOneShot(RickshawPlay);
             soundplay = true;

@@ -98,13 +98,12 @@ public class ScoreScript : MonoBehaviour
         if (currentlevel <= 1)
         {
             motor.speed = motor.speed + motor.speedinc;
-            currentTimeLimit += (currentTimeLimit + timerinc);
         }
         else if (motor.speed < motor.maxspeed)
         {
             motor.speed = motor.speed + motor.speedinc;
-            currentTimeLimit += (currentTimeLimit + timerinc);
         }
+        currentTimeLimit += timerinc;
         currentlevel++;
     }
 

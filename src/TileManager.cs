@@ -135,10 +135,9 @@ public class TileManager : MonoBehaviour
 
             spanZ += tileLength;
             activeTile.Add(go);
-            // The upper bound is exclusive, so scenery indices run from 1 to totalEnviromentsTypes
-            // - 1; with the three types handled below, totalEnviromentsTypes has to be 4 for
-            // jungle to be picked.
-            currentEnviromentIndex = Random.Range(1, totalEnviromentsTypes);
+            // The upper bound is exclusive, so the + 1 lets scenery indices run from 1 to
+            // totalEnviromentsTypes, the number of scenery types.
+            currentEnviromentIndex = Random.Range(1, totalEnviromentsTypes + 1);
             lastPrefabindex = currentEnviromentIndex;
             spawntileindex = 0;
 
@@ -313,11 +312,10 @@ public class TileManager : MonoBehaviour
         if (totalEnviromentsTypes <= 1) { return 1; }
 
         randomindex = lastPrefabindex;
-        // Redraws until the result differs from the previous type; with the exclusive upper bound,
-        // totalEnviromentsTypes of 2 allows only 1, which leaves this loop with no way out.
+        // Redraws until the result differs from the previous type.
         while (randomindex == lastPrefabindex)
         {
-            randomindex = Random.Range(1, totalEnviromentsTypes);
+            randomindex = Random.Range(1, totalEnviromentsTypes + 1);
         }
         lastPrefabindex = randomindex;
         return randomindex;

@@ -143,7 +143,7 @@ public class TileManager2 : MonoBehaviour
 
             spanZ += tileLength;
             activeTile.Add(go);
-            currentEnviromentIndex = Random.Range(1, totalEnviromentsTypes);
+            currentEnviromentIndex = Random.Range(1, totalEnviromentsTypes + 1);
             lastPrefabindex = currentEnviromentIndex;
             spawntileindex = 0;
 
@@ -277,8 +277,10 @@ public class TileManager2 : MonoBehaviour
 
     private IEnumerator DeleteTile()
     {
-
-        foreach (Transform child in activeTile[0].transform)
+        // The section leaves the list at once, so a DeleteTile started meanwhile takes the next one.
+        GameObject tile = activeTile[0];
+        activeTile.RemoveAt(0);
+        foreach (Transform child in tile.transform)
         {
 
             if (child.CompareTag("obstaclepack"))
@@ -306,14 +308,10 @@ public class TileManager2 : MonoBehaviour
                 child.parent = null;
                 TrashMan.despawn(child.gameObject);
             }
-            // Handles one child per frame, so the section stays in activeTile, at index 0, until
-            // all its children are processed; a new DeleteTile started meanwhile also works on
-            // index 0.
+            // Handles one child per frame.
             yield return 0;
         }
-        TrashMan.despawn(activeTile[0]);
-        // Removed only after the coroutine has visited every child.
-        activeTile.RemoveAt(0);
+        TrashMan.despawn(tile);
     }
 
 
@@ -325,7 +323,7 @@ public class TileManager2 : MonoBehaviour
         randomindex = lastPrefabindex;
         while (randomindex == lastPrefabindex)
         {
-            randomindex = Random.Range(1, totalEnviromentsTypes);
+            randomindex = Random.Range(1, totalEnviromentsTypes + 1);
         }
         lastPrefabindex = randomindex;
         return randomindex;

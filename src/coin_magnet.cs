@@ -21,7 +21,9 @@ public class coin_magnet : MonoBehaviour
         {
             coinMag = true;
             Destroy(other.gameObject);
-            // Started by name so the string must match the method name.
+            // Started by name so the string must match the method name; an earlier pickup's timer
+            // is stopped so that it cannot end this one's 20 s early.
+            StopCoroutine("coRountineTest");
             StartCoroutine("coRountineTest", 20.0f);
         }
 

@@ -36,7 +36,20 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            return StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, new[] { value }));
+            Coroutine coroutine = StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, new[] { value }));
+            coroutine.methodName = methodName;
+            return coroutine;
+        }
+
+        /// <summary>Ends the coroutines of this script that were started under that method name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Engine.Stop(c => c.owner == this && c.methodName == methodName);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.Stop(c => c == routine);
         }
     }
 
@@ -44,6 +57,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal int frame;
         internal float due;
         internal bool endOfFrame, done;

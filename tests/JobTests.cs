@@ -60,8 +60,10 @@ public class JobTests : SceneTest
     public void ScoreRisesByLevelAndTheTimerLevelsUp()
     {
         Start();
-        Do("wait 8");
         ScoreScript score = Get<ScoreScript>("ScoreBoard");
+        score.timerinc = 5;
+        Get<PlayerMovement>("Jan").maxspeed = 5;
+        Do("wait 8");
         Assert.Equal(1, score.currentlevel);
         Do("wait 2");
         Assert.Equal(2, score.currentlevel);
@@ -69,6 +71,10 @@ public class JobTests : SceneTest
         int before = int.Parse(score.Scoretxt.text);
         Do("wait 1");
         Assert.Equal(before + 120, int.Parse(score.Scoretxt.text));
+        Do("wait 5");
+        Assert.Equal(3, score.currentlevel);
+        Assert.Equal(20, score.currentTimeLimit);
+        Assert.Equal(5f, Get<PlayerMovement>("Jan").speed);
     }
 
     [Fact]
@@ -158,12 +164,25 @@ public class JobTests : SceneTest
     }
 
     [Fact]
+    public void MagnetAndJetpackTogetherEachKeepTheirOwnTime()
+    {
+        Start("MagnetTime=3");
+        Do("left", "wait 4.1", "right", "wait 3");
+        BonusManager bonus = Get<BonusManager>("BonusManager");
+        Assert.False(bonus.ismagnet);
+        Assert.True(bonus.isjetpack && Find("PowerBar").activeSelf);
+        Do("wait 6");
+        Assert.True(bonus.isjetpack);
+    }
+
+    [Fact]
     public void JetpackFliesWithTheCoinsThenLandsShielded()
     {
         Start("Rockettime=3");
         Do("wait 6");
         Assert.True(Get<PlayerMovement>("Jan").isflying && Find("Rocket").activeSelf);
         Assert.True(Position("Jan").y > 3);
+        Assert.True(output.ToString().Split("Jan plays rocket").Length <= 2);
         Assert.All(GameObject.FindGameObjectsWithTag("coin"), coin => Assert.Equal(Position("Jan").y, coin.transform.position.y));
         Do("wait 2");
         BonusManager bonus = Get<BonusManager>("BonusManager");
@@ -209,7 +228,12 @@ public class JobTests : SceneTest
         Do("wait 1");
         Assert.False(pickup);
         Assert.True(Get<coin_magnet>("Jan").coinMag);
-        Do("wait 20");
+        GameObject second = new GameObject("Magnet") { tag = "Magnet" };
+        second.AddComponent<BoxCollider>();
+        second.transform.position = Position("Jan") + new Vector3(0, 0, 1.5f);
+        Do("wait 19.8");
+        Assert.True(Get<coin_magnet>("Jan").coinMag);
+        Do("wait 0.5");
         Assert.False(Get<coin_magnet>("Jan").coinMag);
     }
 

@@ -99,6 +99,7 @@ public class RuleTests : SceneTest
         Assert.True(sections.Length >= 35);
         for (int i = 1; i < sections.Length; i++)
             Assert.NotEqual(sections[i - 1][0], sections[i][0]);
+        Assert.Equal(3, sections.Select(s => s[0]).Distinct().Count());
         int last = 0;
         for (int i = 1; i <= sections.Length; i++)
             if (sections[i - 1][1].Contains("bonus"))
@@ -137,6 +138,9 @@ public class RuleTests : SceneTest
         Assert.Equal(3, motor.currentlevel);
         Assert.Equal(20200, motor.CurrentLevelLimit);
         Assert.Equal(4, motor.speed);
+        motor.CurrentLevelLimit = motor.getScore() + 1;
+        Do("wait 1");
+        Assert.Equal(4, motor.currentlevel);
     }
 
     [Fact]
@@ -160,6 +164,8 @@ public class RuleTests : SceneTest
         Do("wait 0.1");
         Assert.True(Position("Player").y > 0);
         Assert.All(GameObject.FindGameObjectsWithTag("coin"), coin => Assert.Equal(Position("Player").y, coin.transform.position.y));
+        Do("wait 3");
+        Assert.Equal(4, Position("Player").y, 1);
     }
 
     [Fact]
