@@ -19,7 +19,7 @@ public class BonusManager : MonoBehaviour
     private GameObject Magnet;
     public GameObject JanMagnetHand;
     public GameObject AvniMagnetHand;
-    private GameObject JanJetpack;
+    private GameObject Jetpack;
     public Image Bar;
     public int magnetTime = 10;
     public int jectpackTime = 10;
@@ -49,7 +49,7 @@ public class BonusManager : MonoBehaviour
             PlaneFlare = JanFlare;
             Player = JanGameobject;
             Shield = Janshield;
-            JanJetpack = JanRocket;
+            Jetpack = JanRocket;
         }
 
         if (PlayerPrefs.GetInt(prefstring.Playerselected, 0) == 1)
@@ -59,16 +59,16 @@ public class BonusManager : MonoBehaviour
             PlaneFlare = AvniFlare;
             Player = AvniGameobject;
             Shield = AvniShield;
-            JanJetpack = AvniRocket;
+            Jetpack = AvniRocket;
         }
 
 
         powerbar.SetActive(false);
-        JanJetpack.SetActive(false);
+        Jetpack.SetActive(false);
         Magnet.SetActive(false);
         // Runs for the whole life of the component; the magnet flag is checked every frame instead
         // of starting a loop per pickup.
-        StartCoroutine(HanDleMagneticField());
+        StartCoroutine(HandleMagneticField());
 
     }
 
@@ -167,7 +167,7 @@ public class BonusManager : MonoBehaviour
 
 
 
-    IEnumerator HanDleMagneticField()
+    IEnumerator HandleMagneticField()
     {
         while (true)
        {
@@ -210,7 +210,7 @@ public class BonusManager : MonoBehaviour
         }
     }
 
-    public IEnumerator BlinkFlre()
+    public IEnumerator BlinkFlare()
     {
         StartCoroutine(DoBlinks(0.02f));
         yield return new WaitForSeconds(0.02f);
@@ -258,7 +258,7 @@ public class BonusManager : MonoBehaviour
         // Active jetpack
 		  isjetpack =true;
         powerbar.SetActive(true);
-        JanJetpack.SetActive(true);
+        Jetpack.SetActive(true);
         Player.GetComponent<PlayerMovement>().isflying = true;
         Player.GetComponent<Animator>().SetTrigger("Fly");
         jectpackTime = PlayerPrefs.GetInt(prefstring.Rockettime, jectpackTime);
@@ -303,7 +303,7 @@ public class BonusManager : MonoBehaviour
         }
         isjetpack = false;
         powerbar.SetActive(ismagnet || isshield);
-        JanJetpack.SetActive(false);
+        Jetpack.SetActive(false);
         Player.GetComponent<PlayerMovement>().isflying = false;
         Player.GetComponent<PlayerMovement>().audiosource.Stop();
 		  // Coins are brought back down with the player at the end of the flight.

@@ -9,14 +9,14 @@ public class CoinCollider : MonoBehaviour
 {
     Strings preferenceString;
     GameObject Player;
-    BonusManager bonusmager;
+    BonusManager bonusManager;
     bool play;
 	PlayerMovement motor;
     // Use this for initialization
     void Start()
     {
         Player = GameObject.FindGameObjectWithTag("Player");
-        bonusmager = GameObject.FindGameObjectWithTag("BonusManager").GetComponent<BonusManager>();
+        bonusManager = GameObject.FindGameObjectWithTag("BonusManager").GetComponent<BonusManager>();
 		motor = Player.GetComponent<PlayerMovement> ();
         preferenceString = new Strings();
         play = true;
@@ -29,7 +29,7 @@ public class CoinCollider : MonoBehaviour
     {
         // Runs again every frame from Update; only nearby coins (under 5 units) are pulled while
         // the magnet is on.
-        if (bonusmager.ismagnet == true && Vector3.Distance(transform.position, Player.transform.position) < 5)
+        if (bonusManager.ismagnet == true && Vector3.Distance(transform.position, Player.transform.position) < 5)
         {
             if (Vector3.Distance(transform.position, Player.transform.position) < 2)
             {

@@ -37,7 +37,7 @@ public class PlayerCollider : MonoBehaviour
 
             if (other.gameObject.tag == "coin" && !bonusmanager.ismagnet)
             {
-                StartCoroutine(bonusmanager.BlinkFlre());
+                StartCoroutine(bonusmanager.BlinkFlare());
                 other.gameObject.SetActive(false);
                 gamesound.CoinCollectSoundPlay();
                 // The saved total stops growing once it reaches 99999999, which keeps the stored
@@ -53,7 +53,7 @@ public class PlayerCollider : MonoBehaviour
             //red color coin
             if (other.gameObject.tag == "coin2" && !bonusmanager.ismagnet)
             {
-                StartCoroutine(bonusmanager.BlinkFlre());
+                StartCoroutine(bonusmanager.BlinkFlare());
                 // A red coin is worth 2 in both the saved total and the run counter.
                 if (PlayerPrefs.GetInt(preferenceString.coin, 0) < 99999999)
                     PlayerPrefs.SetInt(preferenceString.coin, PlayerPrefs.GetInt(preferenceString.coin, 0) + 2);

@@ -29,7 +29,7 @@ public class PlayerMotor : MonoBehaviour
 
     public bool isAlive = true;
     public float YaxisLimit = 4;
-    GameObject TilemangerObject;
+    GameObject TileManagerObject;
     GameObject[] activecoins, activeRedCoins, activeobstacles;
     Vector2 firstPressPos;
     Vector2 secondPressPos;
@@ -99,7 +99,7 @@ public class PlayerMotor : MonoBehaviour
         Application.targetFrameRate = 60;
         preferenceString = new Strings();
         controller = GetComponent<CharacterController>();
-        TilemangerObject = GameObject.FindGameObjectWithTag("Tilemanager");
+        TileManagerObject = GameObject.FindGameObjectWithTag("Tilemanager");
         rigid_body = GetComponent<Rigidbody>();
         anim = GetComponent<Animator>();
         anim.speed = animationstartspeed;

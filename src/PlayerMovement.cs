@@ -213,11 +213,11 @@ public class PlayerMovement : MonoBehaviour
     //inputs
 
 
-    IEnumerator VericalSwipe()
+    IEnumerator VerticalSwipe()
     {
         yield return 0;
     }
-    IEnumerator HorizantalSwipeRight()
+    IEnumerator HorizontalSwipeRight()
     {
         if (currentSwipe.x > 0 && currentSwipe.y > -0.5f && currentSwipe.y < 0.5f && controlLock == "n" && currentLane < 1)
         {
@@ -235,7 +235,7 @@ public class PlayerMovement : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator HorizantalSwipeLeft()
+    IEnumerator HorizontalSwipeLeft()
     {
         if (currentSwipe.x < 0 && currentSwipe.y > -0.5f && currentSwipe.y < 0.5f && controlLock == "n" && currentLane > -1)
         {
@@ -295,7 +295,7 @@ public class PlayerMovement : MonoBehaviour
         float runningTime = 0.0f;
         float totalRunningTime = Vector3.Distance(start, end) / straifspeed;
         end = new Vector3(end.x, end.y, transform.position.z + controller.velocity.z * totalRunningTime);
-        Quaternion startrootation = Dummy.transform.rotation;
+        Quaternion startRotation = Dummy.transform.rotation;
         while (runningTime < totalRunningTime)
         {
             runningTime += Time.deltaTime;
@@ -309,7 +309,7 @@ public class PlayerMovement : MonoBehaviour
             yield return 0;
         }
         anim.SetFloat("Blend", 0.0f);
-        Dummy.transform.rotation = startrootation;
+        Dummy.transform.rotation = startRotation;
         transform.position = end;
         controlLock = "n";
     }
@@ -354,8 +354,8 @@ public class PlayerMovement : MonoBehaviour
 
             }
 
-            StartCoroutine(HorizantalSwipeLeft());
-            StartCoroutine(HorizantalSwipeRight());
+            StartCoroutine(HorizontalSwipeLeft());
+            StartCoroutine(HorizontalSwipeRight());
         }
         yield return null;
     }
@@ -396,8 +396,8 @@ public class PlayerMovement : MonoBehaviour
                 }
                 if (ControlsType == 1)
                 {
-                    StartCoroutine(HorizantalSwipeLeft());
-                    StartCoroutine(HorizantalSwipeRight());
+                    StartCoroutine(HorizontalSwipeLeft());
+                    StartCoroutine(HorizontalSwipeRight());
                 }
 
             }

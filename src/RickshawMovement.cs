@@ -34,7 +34,7 @@ public class RickshawMovement : MonoBehaviour
         currentspeed = speed;
     }
 
-    IEnumerator RickshawMovetowwardPlayer()
+    IEnumerator RickshawMoveTowardPlayer()
     {
         if (gameObject.GetComponent<MeshRenderer>().isVisible)
         {
@@ -52,7 +52,7 @@ public class RickshawMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        StartCoroutine(RickshawMovetowwardPlayer());
+        StartCoroutine(RickshawMoveTowardPlayer());
     }
 
     void Onmoverickshaw()

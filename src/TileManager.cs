@@ -44,7 +44,7 @@ public class TileManager : MonoBehaviour
     public int bonusintanitatebefore = 10;
     public int coinindex;
     public int randomindex;
-    private int coin_index;
+    private int packsSinceBonus;
    
 
     private void Start()
@@ -171,7 +171,7 @@ public class TileManager : MonoBehaviour
                     // Must run after spanZ is advanced but its result is independent of it; it
                     // also advances the bonus counter, so every non-starter section counts toward
                     // the next bonus pack.
-                    GameObject RandomObstacle = randomObstacleSeltction(0);
+                    GameObject RandomObstacle = randomObstacleSelection(0);
                     
                     coin_obstacle = TrashMan.spawn(RandomObstacle);
                     resetposition(coin_obstacle, RandomObstacle);
@@ -209,7 +209,7 @@ public class TileManager : MonoBehaviour
 
                    
 
-                    GameObject RandomObstacle = randomObstacleSeltction(1);
+                    GameObject RandomObstacle = randomObstacleSelection(1);
                     
                     coin_obstacle = TrashMan.spawn(RandomObstacle);
                     resetposition(coin_obstacle, RandomObstacle);
@@ -239,7 +239,7 @@ public class TileManager : MonoBehaviour
                     spanZ += tileLength;
                    
 
-                    GameObject RandomObstacle = randomObstacleSeltction(2);
+                    GameObject RandomObstacle = randomObstacleSelection(2);
                    
                     coin_obstacle = TrashMan.spawn(RandomObstacle);
                     resetposition(coin_obstacle, RandomObstacle);
@@ -261,7 +261,7 @@ public class TileManager : MonoBehaviour
                 spawntileindex = 0;
                 // The next type always differs from the last one while there is more than one
                 // type, so the same scenery never repeats back to back.
-                currentEnviromentIndex = getrandormindex();
+                currentEnviromentIndex = getRandomIndex();
                 changeEnviroment = false;
             }
         }
@@ -304,7 +304,7 @@ public class TileManager : MonoBehaviour
     }
 
 
-    private int getrandormindex()
+    private int getRandomIndex()
     {
 
         // With one type or fewer there is nothing different to choose, and returning 1 avoids
@@ -324,13 +324,13 @@ public class TileManager : MonoBehaviour
 
     }
 
-    private  GameObject  randomObstacleSeltction(int index = 0)
+    private  GameObject  randomObstacleSelection(int index = 0)
     {
         // Counts packs handed out; when it reaches coinindex a bonus pack is returned instead and
         // the count starts over with a fresh random target.
-        coin_index++;
+        packsSinceBonus++;
 
-        if (coin_index == coinindex) {
+        if (packsSinceBonus == coinindex) {
                GameObject coin = null;
 
             if (index == 0)
@@ -365,7 +365,7 @@ public class TileManager : MonoBehaviour
                 
             }
 
-            coin_index = 0;
+            packsSinceBonus = 0;
             return coin;
         }
 
@@ -395,22 +395,22 @@ public class TileManager : MonoBehaviour
     /// Copies local position and rotation of tagged children from the prefab onto the pooled copy,
     /// matching children by their order, so both must have the same children in the same order.
     /// </summary>
-    public void resetposition(GameObject first, GameObject second)
+    public void resetposition(GameObject copy, GameObject prefab)
     {
         List<Transform> List1 = new List<Transform>();
-        List<Transform> List2 = new List<Transform>();
-        foreach (Transform child in second.transform)
+        List<Transform> prefabChildren = new List<Transform>();
+        foreach (Transform child in prefab.transform)
         {
-            List2.Add(child);
+            prefabChildren.Add(child);
 
         }
         int i = 0;
-        foreach (Transform child in first.transform)
+        foreach (Transform child in copy.transform)
         {
             if (child.tag == "coin" || child.tag == "coin2" || child.tag == "Rikshaw")
             {
-                child.localPosition = List2[i].localPosition;
-                child.localRotation = List2[i].localRotation;
+                child.localPosition = prefabChildren[i].localPosition;
+                child.localRotation = prefabChildren[i].localRotation;
 
 
 

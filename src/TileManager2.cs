@@ -43,7 +43,7 @@ public class TileManager2 : MonoBehaviour
     public int bonusintanitatebefore = 10;
     public int coinindex;
     public int randomindex;
-    private int coin_index;
+    private int packsSinceBonus;
 
     private void Start()
     {
@@ -170,7 +170,7 @@ public class TileManager2 : MonoBehaviour
 
                     spanZ += tileLength;
 
-                    GameObject RandomObstacle = randomObstacleSeltction(0);
+                    GameObject RandomObstacle = randomObstacleSelection(0);
 
                     coin_obstacle = TrashMan.spawn(RandomObstacle);
                     StartCoroutine(resetposition(coin_obstacle, RandomObstacle));
@@ -209,7 +209,7 @@ public class TileManager2 : MonoBehaviour
 
 
 
-                    GameObject RandomObstacle = randomObstacleSeltction(1);
+                    GameObject RandomObstacle = randomObstacleSelection(1);
 
                     coin_obstacle = TrashMan.spawn(RandomObstacle);
                      StartCoroutine(resetposition(coin_obstacle, RandomObstacle));
@@ -239,7 +239,7 @@ public class TileManager2 : MonoBehaviour
                     spanZ += tileLength;
 
 
-                    GameObject RandomObstacle = randomObstacleSeltction(2);
+                    GameObject RandomObstacle = randomObstacleSelection(2);
 
                     coin_obstacle = TrashMan.spawn(RandomObstacle);
                      StartCoroutine(resetposition(coin_obstacle, RandomObstacle));
@@ -260,7 +260,7 @@ public class TileManager2 : MonoBehaviour
             if (changeEnviroment)
             {
                 spawntileindex = 0;
-                currentEnviromentIndex = getrandormindex();
+                currentEnviromentIndex = getRandomIndex();
                 changeEnviroment = false;
             }
             // Yields each pass, so a type switch delays placement by a frame; spanZ is only
@@ -315,7 +315,7 @@ public class TileManager2 : MonoBehaviour
     }
 
 
-    private int getrandormindex()
+    private int getRandomIndex()
     {
 
         if (totalEnviromentsTypes <= 1) { return 1; }
@@ -332,11 +332,11 @@ public class TileManager2 : MonoBehaviour
 
     }
 
-    private GameObject randomObstacleSeltction(int index = 0)
+    private GameObject randomObstacleSelection(int index = 0)
     {
-        coin_index++;
+        packsSinceBonus++;
 
-        if (coin_index == coinindex)
+        if (packsSinceBonus == coinindex)
         {
             GameObject coin = null;
 
@@ -372,7 +372,7 @@ public class TileManager2 : MonoBehaviour
 
             }
 
-            coin_index = 0;
+            packsSinceBonus = 0;
             return coin;
         }
 
@@ -399,24 +399,24 @@ public class TileManager2 : MonoBehaviour
 
     }
 
-    public IEnumerator resetposition(GameObject first, GameObject second)
+    public IEnumerator resetposition(GameObject copy, GameObject prefab)
     {
         List<Transform> List1 = new List<Transform>();
-        List<Transform> List2 = new List<Transform>();
-        foreach (Transform child in second.transform)
+        List<Transform> prefabChildren = new List<Transform>();
+        foreach (Transform child in prefab.transform)
         {
-            List2.Add(child);
+            prefabChildren.Add(child);
 
         }
         int i = 0;
-        foreach (Transform child in first.transform)
+        foreach (Transform child in copy.transform)
         {
             // Unlike TileManager, only the "coin" test reads the pooled child; the "coin2" and
             // "obstacle" tests read the prefab child at the same position.
-            if (child.tag == "coin" || List2[i].tag == "coin2" || List2[i].tag == "obstacle")
+            if (child.tag == "coin" || prefabChildren[i].tag == "coin2" || prefabChildren[i].tag == "obstacle")
             {
-                child.localPosition = List2[i].localPosition;
-                child.localRotation = List2[i].localRotation;
+                child.localPosition = prefabChildren[i].localPosition;
+                child.localRotation = prefabChildren[i].localRotation;
 
 
 

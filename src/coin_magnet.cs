@@ -23,13 +23,13 @@ public class coin_magnet : MonoBehaviour
             Destroy(other.gameObject);
             // Started by name so the string must match the method name; an earlier pickup's timer
             // is stopped so that it cannot end this one's 20 s early.
-            StopCoroutine("coRountineTest");
-            StartCoroutine("coRountineTest", 20.0f);
+            StopCoroutine("CoinMagnetCountdown");
+            StartCoroutine("CoinMagnetCountdown", 20.0f);
         }
 
     }
 
-    IEnumerator coRountineTest(float waitTime)
+    IEnumerator CoinMagnetCountdown(float waitTime)
     {
         coinMag = true;
         yield return new WaitForSeconds(waitTime);
