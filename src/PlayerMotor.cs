@@ -178,7 +178,7 @@ public class PlayerMotor : MonoBehaviour
                     if (t.phase == TouchPhase.Ended)
                     {
                         secondPressPos = new Vector2(t.position.x, t.position.y);
-                        currentSwipe = new Vector3(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+                        currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
                         currentSwipe.Normalize();
 
                         // A swipe counts as vertical when its normalised x lies within ±0.5. For
@@ -300,7 +300,7 @@ public class PlayerMotor : MonoBehaviour
             if (t.phase == TouchPhase.Ended)
             {
                 secondPressPos = new Vector2(t.position.x, t.position.y);
-                currentSwipe = new Vector3(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+                currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
                 currentSwipe.Normalize();
                 if (currentSwipe.y > 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f && !isflying
                     && controller.isGrounded)
@@ -578,7 +578,7 @@ public class PlayerMotor : MonoBehaviour
             if (t.phase == TouchPhase.Ended)
             {
                 secondPressPos = new Vector2(t.position.x, t.position.y);
-                currentSwipe = new Vector3(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+                currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
                 currentSwipe.Normalize();
 
                 if (currentSwipe.y > 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f && !isflying && controller.isGrounded)

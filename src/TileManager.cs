@@ -123,9 +123,8 @@ public class TileManager : MonoBehaviour
             go = TrashMan.spawn( BegineerTile);
             go.transform.SetParent(transform);
             go.transform.position = Vector3.forward * spanZ;
-            GameObject CoinPack = StreetCoinsstart;
-            coin_obstacle = TrashMan.spawn(CoinPack);
-            resetposition(coin_obstacle, CoinPack);
+            coin_obstacle = TrashMan.spawn(StreetCoinsstart);
+            resetposition(coin_obstacle, StreetCoinsstart);
             coin_obstacle.transform.SetParent(go.transform);
             // Only the pack's Z follows the section; X, Y and rotation are copied from the first
             // street pack, so every pack prefab is placed relative to that one.
@@ -397,7 +396,6 @@ public class TileManager : MonoBehaviour
     /// </summary>
     public void resetposition(GameObject copy, GameObject prefab)
     {
-        List<Transform> List1 = new List<Transform>();
         List<Transform> prefabChildren = new List<Transform>();
         foreach (Transform child in prefab.transform)
         {

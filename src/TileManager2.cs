@@ -133,9 +133,8 @@ public class TileManager2 : MonoBehaviour
             go = TrashMan.spawn(BegineerTile);
             go.transform.SetParent(transform);
             go.transform.position = Vector3.forward * spanZ;
-            GameObject CoinPack = StreetCoinsstart;
-            coin_obstacle = TrashMan.spawn(CoinPack);
-            StartCoroutine( resetposition(coin_obstacle, CoinPack));
+            coin_obstacle = TrashMan.spawn(StreetCoinsstart);
+            StartCoroutine( resetposition(coin_obstacle, StreetCoinsstart));
             coin_obstacle.transform.SetParent(go.transform);
             coin_obstacle.transform.position = new Vector3(StreetCoins[0].transform.position.x, StreetCoins[0].transform.position.y, go.transform.position.z);
             coin_obstacle.transform.rotation = StreetCoins[0].transform.rotation;
@@ -401,7 +400,6 @@ public class TileManager2 : MonoBehaviour
 
     public IEnumerator resetposition(GameObject copy, GameObject prefab)
     {
-        List<Transform> List1 = new List<Transform>();
         List<Transform> prefabChildren = new List<Transform>();
         foreach (Transform child in prefab.transform)
         {
